@@ -128,7 +128,7 @@ public static class Scenes
     static GameObject Make(string name, float x = 0, float y = 0, GameObject parent = null, bool active = true)
     {
         GameObject made = new GameObject(name);
-        made.transform.SetParent(parent?.transform, false);
+        made.transform.SetParent(parent?.transform);
         made.transform.localPosition = new Vector3(x, y, 0);
         made.SetActive(active);
         return made;

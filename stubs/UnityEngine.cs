@@ -94,14 +94,12 @@ namespace UnityEngine
         public int childCount { get { return children.Count; } }
         public Transform GetChild(int index) { return children[index]; }
 
-        public void SetParent(Transform newParent, bool worldPositionStays)
+        // Keeps the local position, as Unity's SetParent(newParent, false) does.
+        public void SetParent(Transform newParent)
         {
-            Vector3 world = position;
             parent?.children.Remove(this);
             parent = newParent;
             newParent?.children.Add(this);
-            if (worldPositionStays)
-                position = world;
         }
     }
 
@@ -229,7 +227,7 @@ namespace UnityEngine
     public static class Engine
     {
         public const float frameTime = 1f / 60;
-        public static double time;
+        internal static double time;
         public static bool quitting;
         public static string prefsFile = Path.Combine(AppContext.BaseDirectory, "PlayerPrefs.txt");
         internal static readonly List<(string name, Action build)> scenes = new List<(string, Action)>();
@@ -364,7 +362,7 @@ namespace UnityEngine
                     component.destroyed = true;
                 for (int i = go.transform.childCount - 1; i >= 0; i--)
                     Remove(go.transform.GetChild(i).gameObject);
-                go.transform.SetParent(null, false);
+                go.transform.SetParent(null);
             }
         }
     }
