@@ -54,7 +54,7 @@ public class GameTests
     }
 
     [Fact]
-    public void J1_PrivacyGateAsksOnceThenIsPassed()
+    public void PrivacyGateAsksOnceThenIsPassed()
     {
         File.Delete(Engine.prefsFile);
         Load("PrivacyPolicy");
@@ -74,7 +74,7 @@ public class GameTests
     }
 
     [Fact]
-    public void J2_MainMenu()
+    public void MainMenuButtonsAndExitPrompt()
     {
         GameManager.Instance.isShowAd = false;
         string start = Output(() => Load("MainMenu"));
@@ -100,7 +100,7 @@ public class GameTests
     }
 
     [Fact]
-    public void J3_CharacterChoice()
+    public void CharacterChoice()
     {
         Load("Selection");
         Run("click SelectionScript.onCharacterClick 2", "wait 0.6");
@@ -117,7 +117,7 @@ public class GameTests
     }
 
     [Fact]
-    public void J4_ClothDroppedOnPointerIsChosen()
+    public void ClothDroppedOnPointerIsChosen()
     {
         Load("ClothSelection");
         Run("press Cloth2", "drag 0 -1 20", "release");
@@ -132,7 +132,7 @@ public class GameTests
     }
 
     [Fact]
-    public void J5_ShowerWashesBothPatchesThenSwitchesOnTheIron()
+    public void ShowerWashesBothPatchesThenSwitchesOnTheIron()
     {
         LoadCloth(1);
         Assert.False(Usable("Iron"));
@@ -144,7 +144,7 @@ public class GameTests
     }
 
     [Fact]
-    public void J6_IronDriesThePatchesAndShowsTheIronedCloth()
+    public void IronDriesThePatchesAndShowsTheIronedCloth()
     {
         LoadCloth(1);
         Run(Wash);
@@ -156,7 +156,7 @@ public class GameTests
     }
 
     [Fact]
-    public void J7_ChalkDrawsTheFourLinesThenSwitchesOnTheScissor()
+    public void ChalkDrawsTheFourLinesThenSwitchesOnTheScissor()
     {
         LoadCloth(2);
         Run(Wash);
@@ -175,7 +175,7 @@ public class GameTests
     }
 
     [Fact]
-    public void J8_ScissorCutsFourPiecesOffThenShowsNext()
+    public void ScissorCutsFourPiecesOffThenShowsNext()
     {
         LoadCloth(0);
         Run(Wash);
@@ -199,7 +199,7 @@ public class GameTests
     }
 
     [Fact]
-    public void J9_NextInTwoStagesThenSewing()
+    public void NextInTwoStagesThenSewing()
     {
         GameManager.Instance.ClothId = 1;
         Assert.Contains("DMAD.ShowInterstitial 3", Output(() => Load("ClothSelection")));
@@ -233,7 +233,7 @@ public class GameTests
     }
 
     [Fact]
-    public void J10_MakeUp()
+    public void MakeUpShowsTheChosenOnesAndPicksThenNext()
     {
         GameManager.Instance.CharacterId = 1;
         GameManager.Instance.ClothId = 2;
@@ -252,7 +252,7 @@ public class GameTests
     }
 
     [Fact]
-    public void J11_DressingAndPhoto()
+    public void DressingAndPhoto()
     {
         Load("DressUpScene");
         Run("click DressUp.onNextClick", "click DressUp.onDUButtonClick 1");
@@ -279,7 +279,7 @@ public class GameTests
     }
 
     [Fact]
-    public void J12_LoadingBarFillsInThreeSecondsThenHides()
+    public void LoadingBarFillsInThreeSecondsThenHides()
     {
         Load("MainMenu");
         GameObject bar = Child("Loading", 0);
@@ -292,7 +292,7 @@ public class GameTests
     }
 
     [Fact]
-    public void J13_HintPulsesBetweenScaleDownAndScaleUp()
+    public void HintPulsesBetweenScaleDownAndScaleUp()
     {
         Load("ClothSelection");
         float least = 1, most = 0;
@@ -308,7 +308,7 @@ public class GameTests
     }
 
     [Fact]
-    public void J14_KeptAcrossScenes()
+    public void KeptAcrossScenes()
     {
         Load("MainMenu");
         GameObject first = Find("DontDestoryObject");
